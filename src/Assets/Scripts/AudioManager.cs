@@ -1,0 +1,38 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public class AudioManager : MonoBehaviour
+{
+    AudioSource wavePeople;
+    AudioSource oh;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        GameObject audioManager = GameObject.Find("wavePeople");
+        wavePeople = audioManager.GetComponent<AudioSource> ();
+        wavePeople.Stop();
+        wavePeople.enabled = true;
+
+        audioManager = GameObject.Find("oh");
+        oh = audioManager.GetComponent<AudioSource> ();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    public void playOh() {
+        oh.Play();
+    }
+
+    public void waveSound(bool play) {
+        if (play) {
+            wavePeople.Play();
+        } else {
+            wavePeople.Stop();
+        }
+    }
+}

@@ -114,11 +114,11 @@ public static class Stadium
     {
         var left = GameObject.Find("Main Camera").transform.position.x - Width / 2f / ColumnsPerUnit;
         int Column(GameObject shown) => (int)MathF.Floor((shown.transform.position.x - left) * ColumnsPerUnit);
+        var bar = Column(GameObject.Find("RhythmBar"));
         var lines = new List<string>();
         foreach (var key in Startup.keys)
         {
             var row = new string(' ', Width).ToCharArray();
-            var bar = Column(GameObject.Find("RhythmBar"));
             if (bar >= 0 && bar < Width) row[bar] = '|';
             foreach (var fan in Engine.scene.Select(s => s.GetComponent<PlayerController>()).Where(f => f != null && f.keyToPress == key))
             {

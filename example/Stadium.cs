@@ -115,12 +115,13 @@ public static class Stadium
         var left = GameObject.Find("Main Camera").transform.position.x - Width / 2f / ColumnsPerUnit;
         int Column(GameObject shown) => (int)MathF.Floor((shown.transform.position.x - left) * ColumnsPerUnit);
         var bar = Column(GameObject.Find("RhythmBar"));
+        var fans = Engine.scene.Select(s => s.GetComponent<PlayerController>()).Where(f => f != null).ToList();
         var lines = new List<string>();
         foreach (var key in Startup.keys)
         {
             var row = new string(' ', Width).ToCharArray();
             if (bar >= 0 && bar < Width) row[bar] = '|';
-            foreach (var fan in Engine.scene.Select(s => s.GetComponent<PlayerController>()).Where(f => f != null && f.keyToPress == key))
+            foreach (var fan in fans.Where(f => f.keyToPress == key))
             {
                 var look = fan.GetComponent<SpriteRenderer>().sprite?.name ?? "";
                 var column = Column(fan.gameObject);

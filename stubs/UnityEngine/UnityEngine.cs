@@ -117,7 +117,8 @@ namespace UnityEngine
             foreach (var behaviour in behaviours) behaviour.Call("Update");
             foreach (var invoke in invokes.ToList())
                 for (invoke.next -= Time.deltaTime; invoke.next <= 0; invoke.next += invoke.rate) invoke.target.Call(invoke.method);
-            foreach (var body in scene.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null)) Fall(body);
+            var grounds = scene.Where(o => o.tag == "Ground").ToList();
+            foreach (var body in scene.Select(o => o.GetComponent<Rigidbody2D>()).Where(b => b != null)) Fall(body, grounds);
             foreach (var routine in coroutines.ToList())
                 if (!routine.MoveNext()) coroutines.Remove(routine);
             foreach (var obj in destroyed) scene.Remove(obj as GameObject);
@@ -132,10 +133,10 @@ namespace UnityEngine
         }
 
         // Moves a body by its velocity under gravity; it rests on the highest Ground at or below it.
-        static void Fall(Rigidbody2D body)
+        static void Fall(Rigidbody2D body, List<GameObject> grounds)
         {
             var position = body.transform.position;
-            var ground = scene.Where(o => o.tag == "Ground" && o.transform.position.y <= position.y).MaxBy(o => o.transform.position.y);
+            var ground = grounds.Where(o => o.transform.position.y <= position.y).MaxBy(o => o.transform.position.y);
             body.velocity.y -= 9.81f * body.gravityScale * Time.deltaTime;
             position += new Vector3(body.velocity.x * Time.deltaTime, body.velocity.y * Time.deltaTime, 0);
             var landed = ground != null && body.velocity.y <= 0 && position.y <= ground.transform.position.y;

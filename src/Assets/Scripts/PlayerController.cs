@@ -82,14 +82,14 @@ public class PlayerController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float barX = transform.position.x;
-        float fanX = bar.transform.position.x;
+        float fanX = transform.position.x;
+        float barX = bar.transform.position.x;
 
         // Check if bar has already passed the distance to move fan to the next spot
 
         IsNext(false);
         
-        float distance = fanX - barX;
+        float distance = barX - fanX;
 
         if (distance > 5) {
 
@@ -121,7 +121,7 @@ public class PlayerController : MonoBehaviour
 
         // JUMP
 
-        float absDist = Mathf.Abs(fanX - barX);
+        float absDist = Mathf.Abs(barX - fanX);
 
         if (absDist <= epsilon && absDist >= 0 && isPlayer && canJump) {
             if (Input.GetKeyDown(keyToPress)) {

@@ -129,7 +129,7 @@ public class PlayerController : MonoBehaviour
 
                 Jump();
 
-                addPoints(1f - (absDist / 1.25f));
+                addPoints(1f - (absDist / epsilon));
             }
         } else if (absDist <= 0.1 && !isPlayer) {
             Jump();

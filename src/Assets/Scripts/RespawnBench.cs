@@ -18,19 +18,19 @@ public class RespawnBench : MonoBehaviour
         float distance = bar.transform.position.x - transform.position.x;
 
         if (distance > 17) {
-            GameObject fan = Instantiate(Resources.Load("Bench")) as GameObject;
-            fan.GetComponent<RespawnBench>().keyToPress = keyToPress;
-            fan.GetComponent<RespawnBench>().bar = bar;
+            GameObject bench = Instantiate(Resources.Load("Bench")) as GameObject;
+            bench.GetComponent<RespawnBench>().keyToPress = keyToPress;
+            bench.GetComponent<RespawnBench>().bar = bar;
 
             if (keyToPress == "q" || keyToPress == "o") {
-                fan.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Fans/Bancadas_2");
+                bench.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Fans/Bancadas_2");
             }
 
             if (keyToPress == "w" || keyToPress == "p") {
-                fan.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Fans/Bancadas_1");
+                bench.GetComponent<SpriteRenderer> ().sprite = Resources.Load<Sprite> ("Fans/Bancadas_1");
             }
           
-            fan.transform.position = new Vector3 (transform.position.x + 38f, transform.position.y, transform.position.z);
+            bench.transform.position = new Vector3 (transform.position.x + 38f, transform.position.y, transform.position.z);
             Destroy (gameObject);
         }   
     }

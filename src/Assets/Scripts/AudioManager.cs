@@ -10,13 +10,11 @@ public class AudioManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        GameObject audioManager = GameObject.Find("wavePeople");
-        wavePeople = audioManager.GetComponent<AudioSource> ();
+        wavePeople = GameObject.Find("wavePeople").GetComponent<AudioSource> ();
         wavePeople.Stop();
         wavePeople.enabled = true;
 
-        audioManager = GameObject.Find("oh");
-        oh = audioManager.GetComponent<AudioSource> ();
+        oh = GameObject.Find("oh").GetComponent<AudioSource> ();
     }
 
     // Update is called once per frame

@@ -192,13 +192,13 @@ public class PlayerController : MonoBehaviour
 
         int zeros = 6 - System.Convert.ToString(Startup.SCORE_POINTS).Length;
 
-        string strV = string.Empty;
+        string padding = string.Empty;
 
         for (int i = 0; i < zeros; i++) {
-            strV += "0";
+            padding += "0";
         }
 
-        scoreText.text = strV + Startup.SCORE_POINTS + "PTS";
+        scoreText.text = padding + Startup.SCORE_POINTS + "PTS";
     }
 
     private bool barPassed() {
